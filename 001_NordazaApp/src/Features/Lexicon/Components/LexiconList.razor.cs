@@ -1,0 +1,8 @@
+namespace Nordaza.App.Features.Lexicon.Components
+{
+    using Microsoft.AspNetCore.Components;
+
+    public partial class LexiconList : ComponentBase
+    {
+    }
+}

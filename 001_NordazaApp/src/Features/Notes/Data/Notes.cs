@@ -1,0 +1,61 @@
+namespace Nordaza.App.Features.Notes.Data;
+
+using Nordaza.Core.Shared.Attributes;
+using Nordaza.App.Shared.Data;
+using Core.Features.Notes.Models;
+using SQLite;
+
+[Database("notes")]
+public record class NotesExt
+{
+    public NotesExt()
+    {
+    }
+
+    /// <summary>
+    /// A record copy constructor used by `with`. Any property added later must be copied here too,
+    /// or copies will drop it.
+    /// </summary>
+    protected NotesExt(NotesExt original)
+    {
+        Id = original.Id;
+        NoteText = original.NoteText;
+        HighlightColor = original.HighlightColor;
+        DateAdded = original.DateAdded;
+        CommonBook = original.CommonBook;
+        Chapter = original.Chapter;
+        Verse = original.Verse;
+        TextId = original.TextId;
+        SelectedText = original.SelectedText;
+        Verse2 = original.Verse2;
+        SelectedVerses = original.SelectedVerses;
+        Lexicon = original.Lexicon;
+    }
+
+    public int Id { get; init; }
+    public string NoteText { get; init; } = "";
+    public int HighlightColor { get; init; }
+    public string DateAdded { get; init; } = "";
+    public string CommonBook { get; init; } = "";
+    public int Chapter { get; init; }
+    public int Verse { get; init; }
+    public int TextId { get; init; }
+    public string SelectedText { get; init; } = "";
+    public int Verse2 { get; init; }
+    /// <summary>
+    /// Defaults to one verse for notes built without a value.
+    /// </summary>
+    public uint SelectedVerses { get; init; } = 1;
+    public string Lexicon { get; init; } = "";
+}
+
+public static class SqliteManagerExtensions
+{
+    public static Task<List<NotesExt>> GetNotesBySection(this SqliteManager<Note> manager, int highlightcolor)
+    {
+        // Runs through the Note manager's connection but maps each row onto NotesExt by column
+        // name.
+        string sql = @"SELECT * FROM Notes WHERE highlightColor=?";
+        return manager.Execute(async (connection) => await connection.QueryAsync<NotesExt>(sql, highlightcolor));
+    }
+}
