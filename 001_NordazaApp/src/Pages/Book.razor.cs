@@ -1,5 +1,4 @@
 using Nordaza.App.Features.Book.Data;
-using Nordaza.App.Features.Book.Extensions;
 using Nordaza.App.Features.Reader.State;
 using Nordaza.App.Shared.Data;
 using Microsoft.AspNetCore.Components;

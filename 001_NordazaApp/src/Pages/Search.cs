@@ -276,7 +276,7 @@ public class Search : ComponentBase, IDisposable
 				builder.OpenElement(44, "button");
 				builder.AddAttribute(45, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => SelectVerse(item)));
 				builder.AddAttribute(46, "type", "button");
-				builder.AddAttribute(47, "id", $"text-{item.Id}");
+				builder.AddAttribute(47, "id", $"text-{item.TextId}");
 
 				builder.OpenElement(48, "h2");
 				builder.AddContent(49, StringExtensions.ToTitleCase(item.Book));

@@ -11,7 +11,6 @@ using Microsoft.Extensions.Logging;
 using Microsoft.JSInterop;
 using System.Text;
 using System.Text.RegularExpressions;
-using static Nordaza.Core.Shared.Exceptions.Simple;
 
 namespace Nordaza.App.Features.Reader.Components;
 

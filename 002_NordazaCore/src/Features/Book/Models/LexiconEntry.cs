@@ -10,14 +10,14 @@ namespace Nordaza.Core.Features.Book.Models
         /// <summary>
         /// Maps to the LexiconId column; SQLite-net assigns the value on insert.
         /// </summary>
-        [Column("LexiconId")] [PrimaryKey] [AutoIncrement] public required int Id { get; init; }
-        public required string Common { get; init; } = "";
-        public required string Transliteration { get; init; } = "";
+        [Column("LexiconId")] [PrimaryKey] [AutoIncrement] public int Id { get; init; }
+        public string Common { get; init; } = "";
+        public string Transliteration { get; init; } = "";
         /// <summary>
         /// The table's column is spelled this way, so the attribute keeps the mapping.
         /// </summary>
         [Column("Pronounciation")]
-        public required string Pronunciation { get; init; } = "";
-        public required string Description { get; init; } = "";
+        public string Pronunciation { get; init; } = "";
+        public string Description { get; init; } = "";
     }
 }

@@ -13,18 +13,18 @@ namespace Nordaza.Core.Features.Book.Models
         [Column("TextId")]
         [PrimaryKey]
         [AutoIncrement]
-        public required int Id { get; init; }
-        public required string Book { get; init; } = "";
+        public int TextId { get; init; }
+        public string Book { get; init; } = "";
         /// <summary>
         /// Unsigned, so chapter and verse numbers can never be negative.
         /// </summary>
-        public required uint Chapter { get; init; }
-        public required uint Verse { get; init; }
-        public required string NordazaText { get; init; } = "";
-        public required string CommonBook { get; init; } = "";
-        public required string Section { get; init; } = "";
-        public required string CommonSection { get; init; } = "";
-        public required int SortOrder { get; init; }
-        public required string Lexicon { get; init; } = "";
+        public uint Chapter { get; init; }
+        public uint Verse { get; init; }
+        public string NordazaText { get; init; } = "";
+        public string CommonBook { get; init; } = "";
+        public string Section { get; init; } = "";
+        public string CommonSection { get; init; } = "";
+        public int SortOrder { get; init; }
+        public string Lexicon { get; init; } = "";
     }
 }
