@@ -17,7 +17,11 @@ builder.WebHost.UseStaticWebAssets();
 builder.Services.AddServerSideBlazor(options => options.RootComponents.RegisterForJavaScript<Main>("main"));
 foreach (var service in maui.Registrations)
 {
-    builder.Services.TryAdd(service);
+    // A phone runs one WebView for the app's whole life; here every page load is a WebView of its
+    // own (a Blazor circuit), so the app's singletons live as long as their page.
+    builder.Services.TryAdd(service is { Lifetime: ServiceLifetime.Singleton, ImplementationType: not null }
+        ? ServiceDescriptor.Scoped(service.ServiceType, service.ImplementationType)
+        : service);
 }
 
 var app = builder.Build();

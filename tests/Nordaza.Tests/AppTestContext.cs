@@ -20,6 +20,7 @@ public sealed class AppTestContext : BunitContext
         }
 
         JSInterop.Mode = JSRuntimeMode.Loose;
+        DefaultWaitTimeout = TimeSpan.FromSeconds(10);
         Console.SetOut(log);
     }
 
@@ -33,6 +34,7 @@ public sealed class AppTestContext : BunitContext
 
     protected override void Dispose(bool disposing)
     {
+        TestApp.Loaded(Get<Nordaza.App.Features.Reader.State.ReaderState>());
         Console.SetOut(console);
         base.Dispose(disposing);
     }

@@ -29,7 +29,7 @@ public class PageTests : IDisposable
         home.WaitForAssertion(() => Assert.Contains($"{now.AsPrayerDay()} - {now.AsPrayerTimeOfDay()}", home.Find(".cmp-daily-prayer").TextContent));
 
         home.Find(".topbar .cmp-icon").Click();
-        Assert.EndsWith("/Home/Settings", context.Navigation.Uri);
+        home.WaitForAssertion(() => Assert.EndsWith("/Home/Settings", context.Navigation.Uri));
     }
 
     [Fact]
@@ -44,7 +44,7 @@ public class PageTests : IDisposable
         Assert.DoesNotContain("/Book/", context.Navigation.Uri);
 
         books.FindAll("button").First(x => x.TextContent.Contains("Exodus")).Click();
-        Assert.EndsWith("/Book/EXODUS", context.Navigation.Uri);
+        books.WaitForAssertion(() => Assert.EndsWith("/Book/EXODUS", context.Navigation.Uri));
         var reader = context.Get<ReaderState>();
         books.WaitForAssertion(() => Assert.Equal(("EXODUS", 1u), (reader.Passage?.Start.CommonBook, reader.Passage?.Start.Chapter)));
     }
@@ -66,13 +66,15 @@ public class PageTests : IDisposable
     [Fact]
     public void SearchPagesResultsAndOpensOneInTheReader()
     {
+        var results = 0;
+        context.Get<SearchState>().OnResult += (_, _) => results++;
         var search = context.Render<Search>();
         search.Find("#search").Input("vision");
-        search.WaitForAssertion(() => Assert.Equal(20, search.FindAll("li").Count), TimeSpan.FromSeconds(5));
+        search.WaitForAssertion(() => Assert.Equal((1, 20), (results, search.FindAll("li").Count)), TimeSpan.FromSeconds(5));
         Assert.Equal("vision", search.Find("li mark").TextContent);
 
         search.Find("button.more").Click();
-        Assert.Equal(23, search.FindAll("li").Count);
+        search.WaitForAssertion(() => Assert.Equal(23, search.FindAll("li").Count));
         Assert.Empty(search.FindAll("button.more"));
 
         search.Find("#book-select").Change("GENESIS");
@@ -107,7 +109,7 @@ public class PageTests : IDisposable
         settings.Find("#font-georgia").Change(true);
         settings.Find("#use-dark-mode").Change(true);
 
-        Assert.Equal((20, "Georgia", true), (SettingsState.GetFontSize(), SettingsState.GetFont(), SettingsState.GetDarkMode()));
+        settings.WaitForAssertion(() => Assert.Equal((20, "Georgia", true), (SettingsState.GetFontSize(), SettingsState.GetFont(), SettingsState.GetDarkMode())));
         var scripts = context.JSInterop.Invocations.Select(x => x.Arguments[0]?.ToString()).ToList();
         Assert.Contains("document.getElementsByTagName('html')[0].style.fontSize = '20pt'", scripts);
         Assert.Contains("document.getElementsByTagName('main')[0].style.fontFamily = \"Georgia\"", scripts);
@@ -135,7 +137,7 @@ public class PageTests : IDisposable
         Assert.Equal(6, main.FindAll("footer .cmp-navigation__link").Count);
 
         context.Navigation.NavigateTo("/Book/GENESIS");
-        var links = main.FindComponent<Navigation>().FindAll("a.cmp-navigation__link");
-        Assert.Equal(["Book"], links.Where(x => x.ClassList.Contains("--is-active")).Select(x => x.TextContent.Trim()));
+        var navigation = main.FindComponent<Navigation>();
+        navigation.WaitForAssertion(() => Assert.Equal(["Book"], navigation.FindAll("a.cmp-navigation__link").Where(x => x.ClassList.Contains("--is-active")).Select(x => x.TextContent.Trim())));
     }
 }

@@ -1,5 +1,6 @@
 using Microsoft.Maui.Storage;
 using Nordaza.App;
+using Nordaza.App.Features.Reader.State;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -24,4 +25,18 @@ public sealed class TestApp
     public MauiApp Maui { get; }
 
     public T Get<T>() where T : notnull => Maui.Services.GetRequiredService<T>();
+
+    /// <summary>
+    /// The reader once it has opened the saved place that its constructor starts loading (and
+    /// saves again, in whichever app data folder is current then).
+    /// </summary>
+    public static ReaderState Loaded(ReaderState reader)
+    {
+        for (var i = 0; i < 100 && reader.PassageText == null; i++)
+        {
+            Thread.Sleep(50);
+        }
+
+        return reader;
+    }
 }
