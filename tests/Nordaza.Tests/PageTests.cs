@@ -109,11 +109,14 @@ public class PageTests : IDisposable
         settings.Find("#font-georgia").Change(true);
         settings.Find("#use-dark-mode").Change(true);
 
-        settings.WaitForAssertion(() => Assert.Equal((20, "Georgia", true), (SettingsState.GetFontSize(), SettingsState.GetFont(), SettingsState.GetDarkMode())));
-        var scripts = context.JSInterop.Invocations.Select(x => x.Arguments[0]?.ToString()).ToList();
-        Assert.Contains("document.getElementsByTagName('html')[0].style.fontSize = '20pt'", scripts);
-        Assert.Contains("document.getElementsByTagName('main')[0].style.fontFamily = \"Georgia\"", scripts);
-        Assert.Contains("document.body.dataset['theme'] = \"dark\"", scripts);
+        settings.WaitForAssertion(() =>
+        {
+            Assert.Equal((20, "Georgia", true), (SettingsState.GetFontSize(), SettingsState.GetFont(), SettingsState.GetDarkMode()));
+            var scripts = context.JSInterop.Invocations.Select(x => x.Arguments[0]?.ToString()).ToList();
+            Assert.Contains("document.getElementsByTagName('html')[0].style.fontSize = '20pt'", scripts);
+            Assert.Contains("document.getElementsByTagName('main')[0].style.fontFamily = \"Georgia\"", scripts);
+            Assert.Contains("document.body.dataset['theme'] = \"dark\"", scripts);
+        });
     }
 
     [Fact]
@@ -133,7 +136,7 @@ public class PageTests : IDisposable
         context.Navigation.NavigateTo("/nowhere");
         var main = context.Render<Main>();
 
-        Assert.Equal("Sorry, there's nothing at this address.", main.Find("p[role='alert']").TextContent);
+        main.WaitForAssertion(() => Assert.Equal("Sorry, there's nothing at this address.", main.Find("p[role='alert']").TextContent));
         Assert.Equal(6, main.FindAll("footer .cmp-navigation__link").Count);
 
         context.Navigation.NavigateTo("/Book/GENESIS");
