@@ -1,6 +1,5 @@
 // Stand-in for .NET MAUI's Microsoft.Maui.Storage (Preferences, FileSystem): the members that
 // Nordaza.App calls, kept in plain files so that they work off the phone.
-using System.Text.Json;
 using System.Text.Json.Nodes;
 
 namespace Microsoft.Maui.Storage;
