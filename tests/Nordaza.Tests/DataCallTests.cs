@@ -68,13 +68,16 @@ public class DataCallTests
     }
 
     [Fact]
-    public async Task PassageOfAFullChapterHoldsItsIntroAndVersesInOrder()
+    public async Task PassagesHoldTheirVersesInReadingOrder()
     {
         var reference = new NordazaTextReference("GENESIS", 1);
         var verses = await Texts.GetPassage(new NordazaPassage(reference, reference, new() { IsFullChapter = true }));
 
         Assert.Equal(Enumerable.Range(0, 9).Select(x => (uint)x), verses.Select(x => x.Verse));
         Assert.All(verses, x => Assert.Equal((uint)1, x.Chapter));
+
+        var acrossChapters = new NordazaPassage(new("GENESIS", 1, 7), new("GENESIS", 2, 2), new());
+        Assert.Equal("GENESIS:1:7 GENESIS:1:8 GENESIS:2:1 GENESIS:2:2", Places(await Texts.GetPassage(acrossChapters)));
     }
 
     [Fact]
@@ -102,6 +105,9 @@ public class DataCallTests
         Assert.Equal("GENESIS:1:7 GENESIS:1:5 GENESIS:1:2", Places(await Texts.SearchByNordazaText("ruach moved over waters")));
         Assert.Empty(await Texts.SearchByNordazaText("ruach moved over waters", "EXODUS"));
         Assert.Equal("EXODUS:1:1 EXODUS:1:2 EXODUS:1:3", Places(await Texts.SearchByNordazaText("Mitsrayim", "EXODUS")));
+
+        // Genesis 1:3 reads "And <em>Elohiym</em> said": the phrase matches across the emphasis.
+        Assert.StartsWith("GENESIS:1:3 GENESIS:1:8 ", Places(await Texts.SearchByNordazaText("and Elohiym")));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using Nordaza.App.Shared.Data;
+using Nordaza.Core.Features.Book.Models;
 using SQLite;
 
 namespace Nordaza.Tests;
@@ -63,5 +64,20 @@ public class DatabaseTests
         var app = new TestApp(folder => WriteDatabase(Path.Combine(folder, SqliteConstants.DATABASE_FILE_NAME), 5));
 
         Assert.True(HasTable(Path.Combine(app.Folder, SqliteConstants.DATABASE_FILE_NAME), "marker"));
+    }
+
+    [Fact]
+    public void ManagersAskingAtOnceShareOneConnectionPerDatabase()
+    {
+        new TestApp(); // the app data folder that the databases' paths point into
+        for (var i = 0; i < 200; i++)
+        {
+            var factory = new SqliteConnectionFactory();
+            var connections = new SQLiteAsyncConnection[4];
+
+            Parallel.For(0, connections.Length, x => connections[x] = factory.GetConnectionAsync<Text>(null!).GetAwaiter().GetResult());
+
+            Assert.All(connections, x => Assert.Same(connections[0], x));
+        }
     }
 }

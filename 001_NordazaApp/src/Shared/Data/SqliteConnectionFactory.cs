@@ -7,8 +7,8 @@ namespace Nordaza.App.Shared.Data;
 internal sealed class SqliteConnectionFactory : ISqliteConnectionFactory
 {
     /// <summary>
-    /// Keyed by file path, so types stored in the same database share a single connection. The
-    /// dictionary has no locking.
+    /// Keyed by file path, so types stored in the same database share a single connection. Managers
+    /// ask from several threads at once, so it is used under its own lock.
     /// </summary>
     private readonly Dictionary<string, SQLiteAsyncConnection> _connections = new();
 
@@ -41,12 +41,15 @@ internal sealed class SqliteConnectionFactory : ISqliteConnectionFactory
 
     private SQLiteAsyncConnection GetOrCreateConnection(string path)
     {
-        if (!_connections.TryGetValue(path, out var connection))
+        lock (_connections)
         {
-            connection = new SQLiteAsyncConnection(path, SqliteConstants.Flags);
-            _connections.Add(path, connection);
-        }
+            if (!_connections.TryGetValue(path, out var connection))
+            {
+                connection = new SQLiteAsyncConnection(path, SqliteConstants.Flags);
+                _connections.Add(path, connection);
+            }
 
-        return connection;
+            return connection;
+        }
     }
 }

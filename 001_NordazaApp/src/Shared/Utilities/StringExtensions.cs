@@ -28,7 +28,7 @@ public static class StringExtensions
     }
 
     // Splitting on no separators splits on whitespace, so each word is highlighted on its own.
-    var splitSearch = search.Split(Array.Empty<char>());
+    var splitSearch = search.Split(Array.Empty<char>(), StringSplitOptions.RemoveEmptyEntries);
     substring = string.Concat(
       new Regex("(" + string.Join('|', splitSearch.Select(Regex.Escape)) + ")", RegexOptions.IgnoreCase)
       .Split(text)

@@ -26,13 +26,18 @@ namespace Nordaza.App.Features.Lexicon.State
 
         /// <summary>
         /// Subject is set and OnLoading raised before the query runs, so listeners see the new
-        /// subject while LexiconEntries still holds the previous result (or null).
+        /// subject while LexiconEntries still holds the previous result (or null). A query that a
+        /// newer subject or Unload has overtaken by the time it returns is dropped.
         /// </summary>
         public async Task LoadAsync(string subject)
         {
             this.Subject = subject;
             this.OnLoading?.Invoke(subject);
-            this.LexiconEntries = await this.lexicon.GetRelatedLexiconEntries(this.Subject);
+            var entries = await this.lexicon.GetRelatedLexiconEntries(subject);
+            if (this.Subject != subject)
+                return;
+
+            this.LexiconEntries = entries;
             this.OnLoaded?.Invoke(this.LexiconEntries);
 
             this.StateHasChanged();

@@ -88,6 +88,7 @@ public class CurrentPassage : ComponentBase, IDisposable
         State.OnStateHasChanged -= HandleReaderStateChange;
         Selection.Clear();
         dotnetRuntime?.Dispose();
+        ScrollJS?.DisposeAsync();
     }
 
     private void HandleReaderStateChange()

@@ -91,6 +91,8 @@ public partial class Passage : ComponentBase, IDisposable
     public void Dispose()
     {
         Selection.OnStateHasChanged -= StateHasChanged;
+        ScrollJS?.DisposeAsync();
+        PassageInteractionJS?.DisposeAsync();
     }
 
     private async Task AddLexiconListenersAsync()

@@ -54,8 +54,8 @@ public static class SqliteManagerExtensions
 		var (start, end, info) = passage;
 
 		// The C# comparison below is written into the SQL text as True or False, not bound as a
-		// parameter. The chapter bound adds ending.Chapter to start.Chapter. For example, start 3
-		// and end 2 bind ending 3, which gives chapters 3 to 5.
+		// parameter. The start verse bounds only the start chapter; across chapters, the end verse bounds
+		// only the end chapter.
 		var condition = info.IsFullChapter
 			? $"""
 				verse.{nameof(Text.CommonBook)} = {nameof(start)}.{nameof(start.CommonBook)} AND verse.{nameof(Text.Chapter)} = {nameof(start)}.{nameof(start.Chapter)}
@@ -64,13 +64,13 @@ public static class SqliteManagerExtensions
 
 				verse.{nameof(Text.CommonBook)} = {nameof(start)}.{nameof(start.CommonBook)}
 				AND verse.{nameof(Text.Chapter)} >= COALESCE({nameof(start)}.{nameof(start.Chapter)}, 1)
-				AND verse.{nameof(Text.Chapter)} < (COALESCE(ending.{nameof(end.Chapter)}, 1) + COALESCE({nameof(start)}.{nameof(start.Chapter)}, 1))
-				AND verse.{nameof(Text.Verse)} >= COALESCE({nameof(start)}.{nameof(start.Verse)}, 1)
+				AND verse.{nameof(Text.Chapter)} < COALESCE(ending.{nameof(end.Chapter)}, 1)
+				AND (verse.{nameof(Text.Chapter)} != COALESCE({nameof(start)}.{nameof(start.Chapter)}, 1) OR verse.{nameof(Text.Verse)} >= COALESCE({nameof(start)}.{nameof(start.Verse)}, 1))
 				AND (
 					{start.Chapter.GetValueOrDefault(1) == end.Chapter.GetValueOrDefault(1)}
 					OR verse.{nameof(Text.Chapter)} != (ending.{nameof(end.Chapter)} - 1)
 					OR verse.{nameof(Text.Verse)} < ending.{nameof(end.Verse)}
-				);
+				)
 				""";
 
 		var sql = $"""
@@ -81,7 +81,7 @@ public static class SqliteManagerExtensions
 			SELECT verse.*
 			FROM thecepher verse, {nameof(start)}, ending
 			WHERE {condition}
-			ORDER BY {nameof(Text.SortOrder)}, {nameof(Text.Verse)}
+			ORDER BY {nameof(Text.SortOrder)}, {nameof(Text.Chapter)}, {nameof(Text.Verse)}
 
 			""";
 
@@ -129,7 +129,8 @@ public static class SqliteManagerExtensions
 
 	/// <summary>
 	/// Runs the reference and text searches together. A SQLite error from either is caught here, so
-	/// this method does not throw it at that point.
+	/// this method does not throw it at that point: reading that search's result below throws it
+	/// to the caller as it is.
 	/// </summary>
 	static async Task<List<Text>> SearchSpecificTerm(this SqliteManager<Text> manager, string query, string? book)
 	{
@@ -149,7 +150,7 @@ public static class SqliteManagerExtensions
 		}
 
 		var result = tasks
-			.Select(x => x.Result)
+			.Select(x => x.GetAwaiter().GetResult())
 			.SelectMany(x => x)
 			.ToList();
 
@@ -183,7 +184,7 @@ public static class SqliteManagerExtensions
 		var sql = $"""
 
 			WITH tc AS (
-			    {select},
+			    SELECT tc.{nameof(Text.TextId)}, {nameof(Text.Book)}, {nameof(Text.Chapter)}, {nameof(Text.Verse)}, {nameof(Text.CommonBook)}, {nameof(Text.Section)}, {nameof(Text.CommonSection)}, {nameof(Text.SortOrder)}, {nameof(Text.Lexicon)},
 			    REPLACE(REPLACE(REPLACE(REPLACE({nameof(Text.NordazaText)}, '<strong>', ''), '</strong>', ''), '<em>', ''), '</em>', '') AS '{nameof(Text.NordazaText)}'
 			    FROM thecepher tc
 				WHERE {bookCondition}

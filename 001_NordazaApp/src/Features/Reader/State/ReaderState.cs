@@ -192,12 +192,12 @@ public class ReaderState: ObservableState
                 
             StateHasChanged();
             // The place is saved only after a successful load. Any failure in this block is
-            // swallowed, leaving the previous state and saved place as they were.
+            // logged, leaving the passage text and saved place as they were.
             SavePlace();
         }
         catch (Exception e)
         {
-            
+            _logger.LogError(e, "{}({}) failed", nameof(OpenPassageAsync), passage);
         }
     }
     
@@ -325,8 +325,7 @@ public class ReaderState: ObservableState
         }
         else
         {
-            // With no passage open yet, this opens a range from Genesis 1 to Genesis 2, unlike
-            // NextChapterAsync.
+            // With no passage open yet, stepping back opens Genesis 1, as NextChapterAsync does.
             await OpenPassageAsync(new NordazaPassage(
                 new NordazaTextReference(
                     "GENESIS",
@@ -335,7 +334,7 @@ public class ReaderState: ObservableState
                 ),
                 new NordazaTextReference(
                     "GENESIS",
-                    2,
+                    1,
                     null
                 ),
                 new NordazaPassageInfo(){IsFullChapter = true}

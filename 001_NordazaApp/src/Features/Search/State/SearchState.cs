@@ -97,7 +97,8 @@ public class SearchState : ObservableState
 
     public void Clear()
     {
-        // HighlightTerm is left unchanged here.
+        // HighlightTerm is left unchanged here. A search still running is cancelled.
+        TokenSource?.Cancel();
         Term = "";
         Results = null;
         ScrollOffset = null;
