@@ -6,7 +6,7 @@ using Nordaza.Core.Features.Prayers.Utility;
 namespace Nordaza.Tests;
 
 /// <summary>
-/// Prayer times, book names and verse markup (J2, J14).
+/// Prayer times, book names and verse markup.
 /// </summary>
 public class CoreRuleTests
 {

@@ -10,7 +10,8 @@ using Nordaza.Core.Features.Notes.Models;
 namespace Nordaza.Tests;
 
 /// <summary>
-/// J14 and the data rules that the reader, book list and search rest on, on the packaged databases.
+/// The public data calls and the data rules that the reader, book list and search rest on, on the
+/// packaged databases.
 /// </summary>
 public class DataCallTests
 {

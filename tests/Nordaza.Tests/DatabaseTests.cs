@@ -5,7 +5,7 @@ using SQLite;
 namespace Nordaza.Tests;
 
 /// <summary>
-/// J1: DatabaseUtilities.InitializeAsync, as MauiProgram.CreateMauiApp runs it.
+/// DatabaseUtilities.InitializeAsync, as MauiProgram.CreateMauiApp runs it.
 /// </summary>
 public class DatabaseTests
 {

@@ -10,7 +10,8 @@ using Nordaza.Core.Features.Prayers.Utility;
 namespace Nordaza.Tests;
 
 /// <summary>
-/// J2, J3, J4, J10, J11, J12 and J13 through the pages, fed the services that MauiProgram registers.
+/// Home, book and chapter lists, search, settings, the abridged pages and navigation, through the
+/// pages, fed the services that MauiProgram registers.
 /// </summary>
 public class PageTests : IDisposable
 {

@@ -10,8 +10,9 @@ using Nordaza.Core.Features.Book.Models.Values;
 namespace Nordaza.Tests;
 
 /// <summary>
-/// J5 to J9 and the reader's arrival from search, through ReaderState, CurrentPassage, Passage and
-/// QuickReference as the program joins them.
+/// The reader, its navigation, reading place, verse copy and lexicon quick reference, and its arrival
+/// from search, through ReaderState, CurrentPassage, Passage and QuickReference as the program joins
+/// them.
 /// </summary>
 public class ReaderTests : IDisposable
 {
