@@ -7,7 +7,7 @@ internal static class UIHelper
   public static DebouncedMethod<T> Debounce<T>(Action<T> action, int delay)
   {
     CancellationTokenSource cts = null;
-    return async (p0) =>
+    return async (options) =>
     {
       try
       {
@@ -17,7 +17,7 @@ internal static class UIHelper
         cts = new CancellationTokenSource();
         var task = Task.Delay(delay, cts.Token);
         await task;
-        if (!task.IsCanceled) action(p0);
+        if (!task.IsCanceled) action(options);
       } catch (OperationCanceledException) {}
     };
   }

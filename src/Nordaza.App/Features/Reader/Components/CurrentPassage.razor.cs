@@ -26,7 +26,7 @@ public class CurrentPassage : ComponentBase, IDisposable
     /// </summary>
     private const string SwipeScript = "<script b-lyv56doto3>\r\nif (!(\"Helpers\" in window)) {\r\n  class Helpers {\r\n    static dotNetHelper;\r\n\r\n    static setDotNetHelper(value) {\r\n      Helpers.dotNetHelper = value;\r\n    }\r\n\r\n    static async previousChapter(tabText) {\r\n      await Helpers.dotNetHelper.invokeMethodAsync('PreviousChapter');\r\n    }\r\n\r\n    static async nextChapter(tabText) {\r\n      await Helpers.dotNetHelper.invokeMethodAsync('NextChapter');\r\n    }\r\n  }\r\n\r\n  window.Helpers = Helpers;\r\n}\r\n\r\nfunction addSwipeHandlers(element) {\r\n    element.addEventListener(\"swiped-left\", (e) => {\r\n        e.stopPropagation();\r\n        console.log({ right: e });\r\n        Helpers.nextChapter();\r\n    });\r\n    element.addEventListener(\"swiped-right\", (e) => {\r\n        e.stopPropagation();\r\n        console.log({ left: e });\r\n        Helpers.previousChapter();\r\n    });\r\n}\r\n</script>";
 
-    private DotNetObjectReference<CurrentPassage> dotnetRuntime;
+    private DotNetObjectReference<CurrentPassage> dotNetHelper;
     [Inject]
     private ILogger<CurrentPassage> Logger { get; set; }
     [Inject]
@@ -46,11 +46,11 @@ public class CurrentPassage : ComponentBase, IDisposable
             ScrollJS = await JS.InvokeAsync<IJSObjectReference>("import", "./scripts/shared/scroll.js");
             // This is kept in a field so Dispose can release it. JavaScript calls back through it
             // for the life of the component.
-            dotnetRuntime = DotNetObjectReference.Create(this);
+            dotNetHelper = DotNetObjectReference.Create(this);
 
             // The .NET reference must be registered before swipe handlers can call NextChapter or
             // PreviousChapter through it.
-            await JS.InvokeVoidAsync("Helpers.setDotNetHelper", dotnetRuntime);
+            await JS.InvokeVoidAsync("Helpers.setDotNetHelper", dotNetHelper);
             await JS.InvokeVoidAsync("addSwipeHandlers", PassageRoot);
         }
 
@@ -87,7 +87,7 @@ public class CurrentPassage : ComponentBase, IDisposable
         // Unsubscribing keeps the shared state from calling into a disposed component.
         State.OnStateHasChanged -= HandleReaderStateChange;
         Selection.Clear();
-        dotnetRuntime?.Dispose();
+        dotNetHelper?.Dispose();
         ScrollJS?.DisposeAsync();
     }
 

@@ -205,9 +205,9 @@ public partial class Passage : ComponentBase, IDisposable
         str.Append(selected.Book.ToTitleCase());
         // A book found in this map also gets its common name in parentheses. Otherwise only the
         // stored book name is written.
-        var serialized = BookNameConversions.HebrewToCommon.GetValueOrDefault(selected.Book, "");
-        if (serialized != "")
-            str.AppendFormat(" ({0}) ", serialized.ToTitleCase());
+        var commonName = BookNameConversions.HebrewToCommon.GetValueOrDefault(selected.Book, "");
+        if (commonName != "")
+            str.AppendFormat(" ({0}) ", commonName.ToTitleCase());
         str.AppendFormat("{0}:{1}", selected.Chapter, start);
         // A single verse reads "3:5". A range reads "3:5-9".
         if (start != max)
