@@ -3,8 +3,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Routing;
 using Microsoft.AspNetCore.Components.Web;
-#nullable restore
-#pragma warning disable 1591
 
 namespace Nordaza.App
 {
@@ -53,4 +51,3 @@ namespace Nordaza.App
         }
     }
 }
-#pragma warning restore 1591

@@ -106,8 +106,6 @@ public static class DatabaseUtilities
                 query = @"PRAGMA user_version = 1;";
                 connection.Execute(query);
             }
-
-            var version = connection.QueryScalars<int>("PRAGMA user_version;").First();
         }
     }
 }

@@ -26,8 +26,7 @@ internal sealed class SqliteConnectionFactory : ISqliteConnectionFactory
             await initialization;
         }
 
-        var obj = typeof(T);
-        var databaseAttribute = obj.GetCustomAttributes<DatabaseAttribute>().FirstOrDefault();
+        var databaseAttribute = typeof(T).GetCustomAttributes<DatabaseAttribute>().FirstOrDefault();
 
         if (databaseAttribute is null)
         {

@@ -42,7 +42,7 @@ public static class SqliteConstants
             {
                 return Path.Combine(Path.GetFullPath(FileSystem.AppDataDirectory), "..", "databases", NOTES_DATABASE_FILE_NAME);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Return an empty string explictly. There was a problem
                 // obtaining the path

@@ -69,9 +69,7 @@ public class BookList : ComponentBase
 	/// </summary>
 	private static async Task MissingBookAlert()
 	{
-		string Title = "Book Unavailable";
-		string Message = "This book is unavailable in the Abridged version of The Nordaza. Upgrade to the paid version of The Nordaza to read this chapter.";
-		await Application.Current.MainPage.DisplayAlert(Title, Message, "OK");
+		await Application.Current.MainPage.DisplayAlert("Book Unavailable", "This book is unavailable in the Abridged version of The Nordaza. Upgrade to the paid version of The Nordaza to read this chapter.", "OK");
 	}
 
 	protected override void BuildRenderTree(RenderTreeBuilder builder)

@@ -70,7 +70,7 @@ public class CurrentPassage : ComponentBase, IDisposable
             }
             catch (Exception e)
             {
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
             }
         }
     }

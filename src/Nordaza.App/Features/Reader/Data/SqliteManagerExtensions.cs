@@ -149,12 +149,10 @@ public static class SqliteManagerExtensions
 			// continue
 		}
 
-		var result = tasks
+		return tasks
 			.Select(x => x.GetAwaiter().GetResult())
 			.SelectMany(x => x)
 			.ToList();
-
-		return result;
 	}
 
 	/// <summary>

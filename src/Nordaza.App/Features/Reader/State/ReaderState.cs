@@ -35,7 +35,7 @@ public class ReaderState: ObservableState
             // passage is loaded. Exceptions from the task itself are not caught by this try block.
             LoadFromPlaceAsync();
         }
-        catch (Exception e)
+        catch (Exception)
         {
             
         }
@@ -116,7 +116,7 @@ public class ReaderState: ObservableState
         _logger.LogInformation("{}({})", nameof(SetFocus), focus);
         FocusPassage = focus;
         // A null focus clears FocusPassage without raising the focus event.
-        if (FocusPassage != null!)
+        if (FocusPassage != null)
             OnPassageFocused?.Invoke(FocusPassage);
     }
     
@@ -226,7 +226,7 @@ public class ReaderState: ObservableState
                 );
                 await OpenPassageAsync(pointer, pointer);
             } else {
-                string? bookToLoad = null!;
+                string? bookToLoad = null;
                 // Books listed in AdditionalBooks are stepped over. The loop keeps moving forward
                 // until it reaches a book outside that list.
                 do
@@ -283,7 +283,7 @@ public class ReaderState: ObservableState
             // Only chapter 1 or lower moves back a book. A null chapter fails this comparison and
             // falls through to the else branch.
             if (start.Chapter <= 1) {
-                string? bookToLoad = null!;
+                string? bookToLoad = null;
                 do
                 {
                     // Steps backward through the books the same way as NextChapterAsync, skipping
