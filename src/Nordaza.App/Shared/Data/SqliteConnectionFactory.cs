@@ -1,5 +1,6 @@
 using System.Reflection;
 using Nordaza.Core.Shared.Attributes;
+using Nordaza.Core.Shared.Constants;
 using SQLite;
 
 namespace Nordaza.App.Shared.Data;
@@ -33,7 +34,7 @@ internal sealed class SqliteConnectionFactory : ISqliteConnectionFactory
             return GetOrCreateConnection(SqliteConstants.DefaultDatabasePath);
         }
 
-        return databaseAttribute.Feature == "notes"
+        return databaseAttribute.Feature == DataConstants.FEATURE_NOTES
             ? GetOrCreateConnection(SqliteConstants.NordazaNotesDatabasePath)
             : GetOrCreateConnection(SqliteConstants.DefaultDatabasePath);
     }

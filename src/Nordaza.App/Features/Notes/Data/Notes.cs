@@ -1,11 +1,12 @@
 namespace Nordaza.App.Features.Notes.Data;
 
 using Nordaza.Core.Shared.Attributes;
+using Nordaza.Core.Shared.Constants;
 using Nordaza.App.Shared.Data;
 using Core.Features.Notes.Models;
 using SQLite;
 
-[Database("notes")]
+[Database(DataConstants.FEATURE_NOTES)]
 public record class NotesExt
 {
     public NotesExt()

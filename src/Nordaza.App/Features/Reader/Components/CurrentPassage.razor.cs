@@ -1,6 +1,7 @@
 using Nordaza.App.Features.Reader.State;
 using Nordaza.App.Shared.Components;
 using Nordaza.App.Shared.Utilities;
+using Nordaza.Core.Features.Book.Constants;
 using Nordaza.Core.Features.Book.Models;
 using Nordaza.Core.Features.Book.Models.Values;
 using Microsoft.AspNetCore.Components;
@@ -131,10 +132,10 @@ public class CurrentPassage : ComponentBase, IDisposable
     /// The match is on CommonBook, not Book, and needs the exact uppercase name.
     /// </summary>
     private static bool IsFirstChapter(NordazaTextReference passage) =>
-        passage is { CommonBook: "GENESIS", Chapter: 1 };
+        passage is { CommonBook: CommonBook.GENESIS, Chapter: 1 };
 
     private static bool IsLastChapter(NordazaTextReference passage) =>
-        passage is { CommonBook: "REVELATION", Chapter: 22 };
+        passage is { CommonBook: CommonBook.REVELATION, Chapter: 22 };
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

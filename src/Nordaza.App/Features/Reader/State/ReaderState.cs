@@ -257,12 +257,12 @@ public class ReaderState: ObservableState
             // With no passage open yet, stepping forward opens Genesis 1.
             await OpenPassageAsync(new NordazaPassage(
                 new NordazaTextReference(
-                    "GENESIS",
+                    CommonBook.GENESIS,
                     1,
                     null
                 ),
                 new NordazaTextReference(
-                    "GENESIS",
+                    CommonBook.GENESIS,
                     1,
                     null
                 ),
@@ -328,12 +328,12 @@ public class ReaderState: ObservableState
             // With no passage open yet, stepping back opens Genesis 1, as NextChapterAsync does.
             await OpenPassageAsync(new NordazaPassage(
                 new NordazaTextReference(
-                    "GENESIS",
+                    CommonBook.GENESIS,
                     1,
                     null
                 ),
                 new NordazaTextReference(
-                    "GENESIS",
+                    CommonBook.GENESIS,
                     1,
                     null
                 ),

@@ -1,10 +1,11 @@
 using Nordaza.Core.Shared.Attributes;
+using Nordaza.Core.Shared.Constants;
 using SQLite;
 
 namespace Nordaza.Core.Features.Book.Models
 {
     [Table("lexicon")]
-    [Database("text")]
+    [Database(DataConstants.FEATURE_NORDAZA_TEXT)]
     public record LexiconEntry
     {
         /// <summary>

@@ -1,9 +1,10 @@
 using SQLite;
 using Nordaza.Core.Shared.Attributes;
+using Nordaza.Core.Shared.Constants;
 
 namespace Nordaza.Core.Features.Notes.Models;
 
-[Table("Bookmarks"), Database("notes")]
+[Table("Bookmarks"), Database(DataConstants.FEATURE_NOTES)]
 public record Bookmark
 {
     /// <summary>
@@ -22,7 +23,7 @@ public record Bookmark
 }
 
 
-[Table("events"), Database("notes")]
+[Table("events"), Database(DataConstants.FEATURE_NOTES)]
 public record Event
 {
     [PrimaryKey, AutoIncrement]

@@ -1,9 +1,10 @@
 using SQLite;
 using Nordaza.Core.Shared.Attributes;
+using Nordaza.Core.Shared.Constants;
 
 namespace Nordaza.Core.Features.Notes.Models;
 
-[Table("Notes"), Database("notes")]
+[Table("Notes"), Database(DataConstants.FEATURE_NOTES)]
 public record Note
 {
     [PrimaryKey, AutoIncrement, Column("NotesId")]

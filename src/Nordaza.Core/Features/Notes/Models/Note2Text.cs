@@ -1,9 +1,10 @@
 using SQLite;
 using Nordaza.Core.Shared.Attributes;
+using Nordaza.Core.Shared.Constants;
 
 namespace Nordaza.Core.Features.Notes.Models;
 
-[Table("notes2Text"), Database("notes")]
+[Table("notes2Text"), Database(DataConstants.FEATURE_NOTES)]
 public record Note2Text
 {
     [PrimaryKey, AutoIncrement, Column("Notes2TextId")]

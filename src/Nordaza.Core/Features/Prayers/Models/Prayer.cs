@@ -1,10 +1,11 @@
 using SQLite;
 using Nordaza.Core.Shared.Attributes;
+using Nordaza.Core.Shared.Constants;
 
 
 namespace Nordaza.Core.Features.Prayers.Models;
 
-[Table("Prayers"), Database("text")]
+[Table("Prayers"), Database(DataConstants.FEATURE_NORDAZA_TEXT)]
 public record Prayer
 {
   /// <summary>
