@@ -9,30 +9,6 @@ using SQLite;
 [Database(DataConstants.FEATURE_NOTES)]
 public record class NotesExt
 {
-    public NotesExt()
-    {
-    }
-
-    /// <summary>
-    /// A record copy constructor used by `with`. Any property added later must be copied here too,
-    /// or copies will drop it.
-    /// </summary>
-    protected NotesExt(NotesExt original)
-    {
-        Id = original.Id;
-        NoteText = original.NoteText;
-        HighlightColor = original.HighlightColor;
-        DateAdded = original.DateAdded;
-        CommonBook = original.CommonBook;
-        Chapter = original.Chapter;
-        Verse = original.Verse;
-        TextId = original.TextId;
-        SelectedText = original.SelectedText;
-        Verse2 = original.Verse2;
-        SelectedVerses = original.SelectedVerses;
-        Lexicon = original.Lexicon;
-    }
-
     public int Id { get; init; }
     public string NoteText { get; init; } = "";
     public int HighlightColor { get; init; }
